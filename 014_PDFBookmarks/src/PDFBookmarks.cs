@@ -1,0 +1,137 @@
+using System;
+using System.Linq;
+using Welsavex.PDF;
+
+namespace PDFBookmarks
+{
+    class PDFBookmarks
+    {
+        /// <summary>
+        /// Bookmarks are added to a copy saved at Output_Path, but are read back from Input_Path,
+        /// so the console shows the bookmarks the original file already had, not the ones added
+        /// here.
+        /// </summary>
+        static void Main(string[] args)
+        {
+            // Set license key to activate the SDK
+            Welsavex.PDF.PDFToolkit.LicenseKey = "YOUR_LICENSE_KEY";
+
+            // Input path for source file
+            string Input_Path = "..\\documents\\source\\cookbook.pdf";
+
+            // Output path for saving output file
+            string Output_Path = "..\\documents\\output\\bookmark.pdf";
+
+            // creates first bookmark
+            Welsavex.PDF.PDFBookmarkItem bm1 = new Welsavex.PDF.PDFBookmarkItem
+                (1,"Page  1");
+
+            // creates second bookmark
+            Welsavex.PDF.PDFBookmarkItem bm2 = new Welsavex.PDF.PDFBookmarkItem
+                ( 4, "Page 2");
+
+            // creates third bookmark
+            Welsavex.PDF.PDFBookmarkItem bm3 = new Welsavex.PDF.PDFBookmarkItem
+                (14, "Page 14");
+
+            // creates fourth bookmark
+            Welsavex.PDF.PDFBookmarkItem bm4 = new Welsavex.PDF.PDFBookmarkItem
+                (4, "Page 2");
+
+            // creates fifth bookmark
+            Welsavex.PDF.PDFBookmarkItem bm5 = new Welsavex.PDF.PDFBookmarkItem
+            (14, "Page 14 second");
+
+            // creates a bookmark collection
+            Welsavex.PDF.PDFBookmark bookmark = new Welsavex.PDF.PDFBookmark();
+
+            // set the bookmark header for collection
+            bookmark.BookmarkHeader = "Exampl";
+
+            // adding bm4 and bm5 in childs of bm1 and bm2
+            bm1.BookmarkItems.Add(bm4);
+            // The same bm4 and bm5 instances go under bm1 here and under bm2 below, so one object
+            // appears as a child of two parents.
+            bm1.BookmarkItems.Add(bm5);
+
+            bm2.BookmarkItems.Add(bm4);
+            bm2.BookmarkItems.Add(bm5);
+
+            // adding bm1, bm2 and bm3 in collection
+            bookmark.BookmarkItems.Add(bm1);
+
+            bookmark.BookmarkItems.Add(bm2);
+
+            bookmark.BookmarkItems.Add(bm3);
+
+            // this function add the collection in given source file and save at given destination
+            AddBookmarks(Input_Path, Output_Path, bookmark);
+
+            // this function will return a collection of bookmarks available in the document
+            PDFBookmark bLtBookmark = GetBookmarks(Input_Path);
+
+            // checks if collection have any bookmark or not
+            if (bLtBookmark.BookmarkItems.Count > 0)
+            {
+                // iterate all over parent bookmarks
+                foreach (Welsavex.PDF.PDFBookmarkItem sItem in bLtBookmark.BookmarkItems)
+                {
+                    // Only top-level entries are printed; nested children such as bm4 and bm5 are
+                    // not visited.
+                    Console.WriteLine("Tile = " + sItem.BookmarkTitle + " , page number = "+ sItem.BookmarkTitle);
+                }
+            }
+		}
+		
+		#region Add Bookmark
+
+        /// <summary>
+        /// This method will add bookmark
+        /// </summary>
+        /// <param name="input">source file path</param>
+        /// <param name="output">destination file path</param>
+        /// <param name="bookmark">bookmark collection</param>
+
+        public static void AddBookmarks(string input, string output, PDFBookmark bookmark)
+        {
+            // Any exception from opening, adding or saving is caught and discarded, so a failure
+            // here does not stop Main, and GetBookmarks still reads the input file.
+            try
+            {
+                // Open source file
+                Welsavex.PDF.PDFDocument doc = new Welsavex.PDF.PDFDocument(input);
+
+                // add bookmark
+                doc.AddBookmarks(bookmark);
+
+                // save at destination
+                doc.Save(output);
+            }
+            catch (Exception)
+            {
+            }
+        }
+		
+		#endregion
+
+		#region Get Bookmark
+
+        /// <summary>
+        /// This method will extract bookmarks from given source
+        /// </summary>
+        /// <param name="input">source file</param>
+        /// <returns>will output collection of bookmarks</returns>
+
+        public static PDFBookmark GetBookmarks(string input)
+        {
+            // opens the input file
+            PDFDocument doc = new PDFDocument(input);
+
+            // get bookmarks
+            return doc.GetBookmarks();
+        }
+		#endregion
+		
+
+    }
+}

@@ -1,0 +1,156 @@
+using System;
+using Welsavex.PDF;
+using System.IO;
+using Welsavex.PDF.Font;
+
+namespace PDFToolkitCMD
+{
+    internal class CSVPDFA
+    {
+        public static void ProcessFile(String input, PDFToolkitArguements toolkitArgs)
+        {
+            try
+            {
+                if (Path.GetExtension(input).ToLower() != ".csv")
+                {
+                    Console.WriteLine("Input File {0} must be a csv File", input);
+                    if (!toolkitArgs.OnErrorContinue)
+                    {
+                        Console.WriteLine("Halting Job Because Continue On Error is set to false");
+                        Environment.Exit(1);
+                    }
+                    else
+                    {
+                        return;
+                    }
+                }
+
+
+                if (string.IsNullOrEmpty(toolkitArgs.OutputFile))
+                {
+                    toolkitArgs.OutputFile = "%filename_csv.pdf";
+                }
+
+                String output = Path.Combine(toolkitArgs.TargetFolder, toolkitArgs.OutputFile.Replace("%filename", Path.GetFileNameWithoutExtension(input)));
+                Console.WriteLine("Converting : " + Path.GetFullPath(input) + " to a pdf file.");
+
+                CSVToPDFConverter csvCon = new CSVToPDFConverter(input);
+                PDFPageSettings ps = new PDFPageSettings();
+
+                ps.SetMargin(toolkitArgs.LeftMargin, toolkitArgs.RightMargin, toolkitArgs.TopMargin, toolkitArgs.BottomMargin);
+
+
+                if (toolkitArgs.Font != null)
+                {
+                    ps.Font = PDFType1Font.GetStandardFont(toolkitArgs.Font);
+                }
+
+                if (toolkitArgs.FontSize > 0f)
+                {
+                    ps.FontSize = toolkitArgs.FontSize;
+                }
+
+                if (toolkitArgs.RowHeight > 0f)
+                {
+                    PDFTableSettings ts = new PDFTableSettings();
+                    ts.CellMargin = toolkitArgs.CellMargin;
+                    ts.RowHeight = toolkitArgs.RowHeight;
+
+                    csvCon.ConvertToPDF(output, ps, ts);
+                }
+                else
+                {
+                    csvCon.ConvertToPDF(output, ps);
+                }
+
+
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+                if (!toolkitArgs.OnErrorContinue)
+                {
+                    Console.WriteLine("Halting Job Because Continue On Error is set to false");
+                    Environment.Exit(1);
+                }
+            }
+
+        }
+
+        public static void ConvertToPDFA(String input, PDFToolkitArguements toolkitArgs)
+        {
+            try
+            {
+                if (Path.GetExtension(input).ToLower() != ".pdf")
+                {
+                    Console.WriteLine("Input File {0} must be a pdf File", input);
+                    if (!toolkitArgs.OnErrorContinue)
+                    {
+                        Console.WriteLine("Halting Job Because Continue On Error is set to false");
+                        Environment.Exit(1);
+                    }
+                    else
+                    {
+                        return;
+                    }
+                }
+
+
+                if (string.IsNullOrEmpty(toolkitArgs.OutputFile))
+                {
+                    toolkitArgs.OutputFile = "%filename_pdfa.pdf";
+                }
+
+                String output = Path.Combine(toolkitArgs.TargetFolder, toolkitArgs.OutputFile.Replace("%filename", Path.GetFileNameWithoutExtension(input)));
+                Console.WriteLine("Converting : " + Path.GetFullPath(input) + " to a pdfa file.");
+
+
+                WelsavexPDFAFlavour aqAF = WelsavexPDFAFlavour.pdfaLevel1;
+
+                switch (toolkitArgs.PDFAVersion)
+                {
+                    case "0":
+                        aqAF = WelsavexPDFAFlavour.pdfaAUTO;
+                        break;
+                    case "1":
+                        aqAF = WelsavexPDFAFlavour.pdfaLevel1;
+                        break;
+                    case "2":
+                        aqAF = WelsavexPDFAFlavour.pdfaLevel2;
+                        break;
+                    case "3":
+                        aqAF = WelsavexPDFAFlavour.pdfaLevel3;
+                        break;
+                    case "4":
+                        aqAF = WelsavexPDFAFlavour.pdfaLevel4;
+                        break;
+                    case "5":
+                        aqAF = WelsavexPDFAFlavour.pdfaLevel5;
+                        break;
+                    case "6":
+                        aqAF = WelsavexPDFAFlavour.pdfaLevel6;
+                        break;
+                    case "7":
+                        aqAF = WelsavexPDFAFlavour.pdfaLevel7;
+                        break;
+                }
+
+                //convert 
+                PDF2PDFaConverter pdFconverter = new PDF2PDFaConverter(input, output, aqAF);
+                pdFconverter.ConvertToPDFA();
+
+
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+                if (!toolkitArgs.OnErrorContinue)
+                {
+                    Console.WriteLine("Halting Job Because Continue On Error is set to false");
+                    Environment.Exit(1);
+                }
+            }
+
+        }
+    }
+}
