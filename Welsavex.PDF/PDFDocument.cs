@@ -53,6 +53,11 @@ namespace Welsavex.PDF
             {
                 return PdfReader.Open(new MemoryStream(SourceBytes), Password, mode);
             }
+            catch (PdfReaderException ex) when (mode == PdfDocumentOpenMode.Modify && ex.Message.Contains("owner password is required"))
+            {
+                // The user password opens the document for reading only.
+                return Open(PdfDocumentOpenMode.Import);
+            }
             catch (PdfReaderException ex) when (ex.Message.IndexOf("password", StringComparison.OrdinalIgnoreCase) >= 0)
             {
                 throw new PDFException(WrongPassword, ex);
@@ -86,7 +91,7 @@ namespace Welsavex.PDF
             {
                 throw new ArgumentOutOfRangeException(nameof(pageNumber), "Page " + pageNumber + " is not in the document, which has " + NumberOfPages + " pages.");
             }
-            return new PDFPage(Document.Pages[pageNumber - 1], this);
+            return new PDFPage(Document.Pages[pageNumber - 1], this, pageNumber);
         }
 
         public void SetDocumentInformation(PDFDocumentInformation information)
@@ -104,6 +109,11 @@ namespace Welsavex.PDF
         /// </summary>
         public void Save(string path)
         {
+            if (xmp != null)
+            {
+                SaveWithXmp(path);
+                return;
+            }
             Document.Save(path);
         }
 

@@ -24,11 +24,17 @@ namespace Welsavex.PDF
             Page.Size = PdfSharp.PageSize.A4;
         }
 
-        internal PDFPage(PdfPage page, PDFDocument document)
+        internal PDFPage(PdfPage page, PDFDocument document, int number)
         {
             Page = page;
             Document = document;
+            Number = number;
         }
+
+        /// <summary>
+        /// The page's number in its document, as GetPage gave it.
+        /// </summary>
+        internal int Number;
 
         internal double Width
         {

@@ -7,9 +7,8 @@ namespace PDFBookmarks
     class PDFBookmarks
     {
         /// <summary>
-        /// Bookmarks are added to a copy saved at Output_Path, but are read back from Input_Path,
-        /// so the console shows the bookmarks the original file already had, not the ones added
-        /// here.
+        /// Bookmarks are added to a copy saved at Output_Path, and are read back from it, so the
+        /// console shows the bookmarks added here.
         /// </summary>
         static void Main(string[] args)
         {
@@ -68,7 +67,7 @@ namespace PDFBookmarks
             AddBookmarks(Input_Path, Output_Path, bookmark);
 
             // this function will return a collection of bookmarks available in the document
-            PDFBookmark bLtBookmark = GetBookmarks(Input_Path);
+            PDFBookmark bLtBookmark = GetBookmarks(Output_Path);
 
             // checks if collection have any bookmark or not
             if (bLtBookmark.BookmarkItems.Count > 0)
@@ -78,7 +77,7 @@ namespace PDFBookmarks
                 {
                     // Only top-level entries are printed; nested children such as bm4 and bm5 are
                     // not visited.
-                    Console.WriteLine("Tile = " + sItem.BookmarkTitle + " , page number = "+ sItem.BookmarkTitle);
+                    Console.WriteLine("Tile = " + sItem.BookmarkTitle + " , page number = "+ sItem.BookmarkPageNumber);
                 }
             }
 		}
@@ -95,7 +94,7 @@ namespace PDFBookmarks
         public static void AddBookmarks(string input, string output, PDFBookmark bookmark)
         {
             // Any exception from opening, adding or saving is caught and discarded, so a failure
-            // here does not stop Main, and GetBookmarks still reads the input file.
+            // here does not stop Main, and GetBookmarks still reads the output path.
             try
             {
                 // Open source file

@@ -119,13 +119,13 @@ namespace PDFToolkitCMD
                             Console.WriteLine("Sorry we cannot convert one of your bookmark Page numbers to an integer.");
                             Environment.Exit(1);
                         }
-
-                        PDFBookmark bookmark = new PDFBookmark();
-                        bookmark.BookmarkHeader = "Example 1";
-                        bookmark.BookmarkItems.AddRange(AttachmentItems);
-
-                        PdfD.AddBookmarks(bookmark);
                     }
+
+                    PDFBookmark bookmark = new PDFBookmark();
+                    bookmark.BookmarkHeader = "Example 1";
+                    bookmark.BookmarkItems.AddRange(AttachmentItems);
+
+                    PdfD.AddBookmarks(bookmark);
 
 
                     

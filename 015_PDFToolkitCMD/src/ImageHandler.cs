@@ -35,9 +35,9 @@ namespace PDFToolkitCMD
                 string outputfi = toolkitArgs.OutputFile;
 
                 if (toolkitArgs.Password == null)
-                    pdfDoc = new PDFDocument(toolkitArgs.Source);
+                    pdfDoc = new PDFDocument(input);
                 else
-                    pdfDoc = new PDFDocument(toolkitArgs.Source, toolkitArgs.Password);
+                    pdfDoc = new PDFDocument(input, toolkitArgs.Password);
 
                 PDFImageExtractor extractor = new PDFImageExtractor(pdfDoc);
 

@@ -59,7 +59,7 @@ namespace PDFToolkitCMD
                     overlaySrc = new PDFDocument(toolkitArgs.Overlay, toolkitArgs.Password);
                 }
 
-                PDFOverlay pdfOverlay = new PDFOverlay(overlaySrc, toOverlay);
+                PDFOverlay pdfOverlay = new PDFOverlay(toOverlay, overlaySrc);
                 pdfOverlay.ApplyOverlay(output);
 
                 toOverlay.Close();
