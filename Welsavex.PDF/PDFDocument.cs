@@ -65,16 +65,16 @@ namespace Welsavex.PDF
         }
 
         /// <summary>
-        /// The document as it stands now, as bytes (the source file when it is unchanged).
+        /// The file as it was opened (readers take its password), or a new document as it stands now.
         /// </summary>
         internal byte[] CurrentBytes()
         {
-            if (SourceBytes != null && Password == null)
+            if (SourceBytes != null)
             {
                 return SourceBytes;
             }
             MemoryStream stream = new MemoryStream();
-            Open(PdfDocumentOpenMode.Modify).Save(stream, false);
+            Document.Save(stream, false);
             return stream.ToArray();
         }
 
