@@ -60,7 +60,7 @@ namespace Welsavex.Tests
             Cli(run, "-Operation=imagetopdf", "-Source=" + run.Source("image.tif"));
             Assert.Equal(2, MergeSplitTests.Pages(run.Out("image_image.pdf")));
             Cli(run, "-Operation=extarctimages", "-Source=" + run.Source("pdf_with_images.pdf"), "-PageNumber=2");
-            Assert.Equal(new[] { "%filename_img2_1.png" }, Directory.GetFiles(run.Out("pdf_with_images_img")).Select(Path.GetFileName));
+            Assert.Equal(new[] { "pdf_with_images_img2_1.png" }, Directory.GetFiles(run.Out("pdf_with_images_img")).Select(Path.GetFileName));
         }
 
         [Fact]

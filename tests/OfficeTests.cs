@@ -13,10 +13,11 @@ namespace Welsavex.Tests
         [Fact]
         public void OfficeConversionWritesWordExcelAndPowerPoint()
         {
-            Run run = new Run("Skills.docx", "excel.xlsx", "split.pptx").Program("011_OfficeToPDFConversion", "OfficeToPDFConversion");
+            Run run = new Run("Skills.docx", "excel.xlsx", "split.pptx", "publisher.pub").Program("011_OfficeToPDFConversion", "OfficeToPDFConversion");
             Assert.Contains("Programming", MergeSplitTests.Text(run.Out("word.pdf"), 1));
             Assert.Contains("Region", MergeSplitTests.Text(run.Out("excel.pdf"), 1));
             Assert.Contains("Split Presentation", MergeSplitTests.Text(run.Out("powerpoint.pdf"), 1));
+            Assert.Contains("Format: Normal, bold, italic, underlined", MergeSplitTests.Text(run.Out("pub.pdf"), 1));
             using (PdfDocument pdf = PdfDocument.Open(run.Out("word.pdf")))
             {
                 Assert.True(pdf.TryGetXmpMetadata(out var xmp));

@@ -32,7 +32,7 @@ namespace PDFToolkitCMD
                 String output = Path.Combine(toolkitArgs.TargetFolder, toolkitArgs.OutputFile.Replace("%filename", Path.GetFileNameWithoutExtension(input)));
 
                 PDFDocument pdfDoc;
-                string outputfi = toolkitArgs.OutputFile;
+                string outputfi = toolkitArgs.OutputFile.Replace("%filename", Path.GetFileNameWithoutExtension(input));
 
                 if (toolkitArgs.Password == null)
                     pdfDoc = new PDFDocument(input);
