@@ -19,6 +19,7 @@ namespace Welsavex.Tests
             Assert.Equal(1, Cli(run, "-Operation=extracttext").ExitCode);
             Assert.StartsWith("Usage:", run.Output);
             Assert.Equal(1, Cli(run, "-Operation=nothing", "-Source=" + run.Source("releasenotes.pdf")).ExitCode);
+            Assert.Contains(@"C:\missing.pdf", Cli(run, "-Operation=extracttext", "-Source", @"C:\missing.pdf").Output);
         }
 
         [Fact]
@@ -59,7 +60,7 @@ namespace Welsavex.Tests
             Run run = new Run("image.tif", "pdf_with_images.pdf");
             Cli(run, "-Operation=imagetopdf", "-Source=" + run.Source("image.tif"));
             Assert.Equal(2, MergeSplitTests.Pages(run.Out("image_image.pdf")));
-            Cli(run, "-Operation=extarctimages", "-Source=" + run.Source("pdf_with_images.pdf"), "-PageNumber=2");
+            Cli(run, "-Operation=extarctimages", "-Source=" + Path.GetDirectoryName(run.Source("x")), "-PageNumber=2", "-OnErrorContinue");
             Assert.Equal(new[] { "pdf_with_images_img2_1.png" }, Directory.GetFiles(run.Out("pdf_with_images_img")).Select(Path.GetFileName));
         }
 
@@ -88,10 +89,13 @@ namespace Welsavex.Tests
         {
             Run run = new Run("releasenotes.pdf", "xmp.xml");
             string source = "-Source=" + run.Source("releasenotes.pdf");
-            Cli(run, "-Operation=AddMetadata", source, "-Metadata=Author:Jane;Title:Notes");
+            Cli(run, "-Operation=AddMetadata", source, "-Metadata=Author:Jane;Title:Notes: draft");
             Assert.Equal("Jane", new PDFDocument(run.Out("releasenotes_metadata.pdf")).GetDocumentInformation().Author);
+            Assert.Equal("Notes: draft", new PDFDocument(run.Out("releasenotes_metadata.pdf")).GetDocumentInformation().Title);
             Cli(run, "-Operation=AddPermission", source, "-Permissions=AllowModifyContents", "-OwnerPassword=o", "-UserPassword=u");
             Assert.False(new PDFSecurity().ReadPDFSecurity(new PDFDocument(run.Out("releasenotes_permission.pdf"), "u")).AllowModifyContents);
+            Cli(run, "-Operation=AddXMP", "-Source=" + run.Out("releasenotes_permission.pdf"), "-XmpFile=" + run.Source("xmp.xml"), "-Password=o");
+            Assert.Contains("Welsavex Release Notes", new PDFDocument(run.Out("releasenotes_permission_xmp.pdf"), "o").GetXMPMetadata());
             Cli(run, "-Operation=AddXMP", source, "-XmpFile=" + run.Source("xmp.xml"));
             Assert.Contains("Welsavex Release Notes", new PDFDocument(run.Out("releasenotes_xmp.pdf")).GetXMPMetadata());
             Cli(run, "-Operation=AddOpenSettings", source, "-OpenSettings=PageLayoutTwoColumnRight;FitWindow");

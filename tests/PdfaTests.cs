@@ -44,6 +44,8 @@ namespace Welsavex.Tests
             Exception error = Assert.ThrowsAny<Exception>(() => WelsavexValidator.ValidatePDFA(1, run.Source("csv_input.csv")));
             Assert.Equal("WelsavexValidationException", error.GetType().Name);
             Assert.StartsWith("The file can't be read as a PDF", error.Message);
+            // The file was closed: Mono refuses a second opening that shares nothing while it is open.
+            File.Open(run.Source("csv_input.csv"), FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
         }
     }
 }

@@ -40,6 +40,16 @@ namespace Welsavex.Tests
             Run run = new Run("releasenotes.pdf").Program("019_SetPDFPermissions", "SetPDFPermissions");
             Assert.Equal("AllowAssembly = True, AllowModifyContents = False,AllowDegradedPrinting = True, AllowExtractContents = False,AllowExtractForAccessibility = True, AllowFillInForm = False,AllowModifyAnnotations = False, AllowModifyContents = False, AllowPrinting = True.", run.Output.Trim());
             Assert.Equal("Cannot decrypt PDF, the password is incorrect", Assert.ThrowsAny<Exception>(() => new Welsavex.PDF.PDFDocument(run.Out("security.pdf"), "notMyPassword")).Message);
+            // The user password gives no owner rights.
+            Assert.ThrowsAny<Exception>(() => PdfReader.Open(run.Out("security.pdf"), "myPassword", PdfDocumentOpenMode.Modify));
+        }
+
+        [Fact]
+        public void PermissionsOfAFileThatCannotBeOpenedAreNotRead()
+        {
+            Run run = new Run().Program("019_SetPDFPermissions", "SetPDFPermissions");
+            Assert.Equal(0, run.ExitCode);
+            Assert.EndsWith("Cannot Open PDF", run.Output.Trim());
         }
 
         [Fact]

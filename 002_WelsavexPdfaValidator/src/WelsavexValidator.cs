@@ -49,23 +49,16 @@ namespace Welsavex.Pdfa.Validator
             PDFAValidationResult result = new PDFAValidationResult();
             result.IsValid = false;
 
+            InputStream inputstream = null;
+            ModelParser pdfpaser = null;
+
             try
             {
-                InputStream inputstream = new FileInputStream(inputfile);
+                inputstream = new FileInputStream(inputfile);
 
-                var pdfpaser = ModelParser.createModelWithFlavour(inputstream, PDFAFlavour.PDFA_1_B);
+                pdfpaser = ModelParser.createModelWithFlavour(inputstream, pdfaFlavour);
                 var validator = Validators.createValidator(pdfaFlavour, false);
                 var validationResult = validator.validate(pdfpaser);
-
-                if (inputstream != null)
-                {
-                    inputstream.close();
-                }
-
-                if (pdfpaser != null)
-                {
-                    pdfpaser.close();
-                }
 
                 result.IsValid = validationResult.isCompliant();
                 foreach(var assertion in validationResult.getTestAssertions().toArray())
@@ -77,11 +70,23 @@ namespace Welsavex.Pdfa.Validator
             }
             catch (VeraPDFException e)
             {
-                throw new WelsavexValidationException(e.getMessage());
+                throw new WelsavexValidationException(e.getMessage(), e);
             }
             catch (System.Exception e)
             {
-                throw new WelsavexValidationException(e.Message);
+                throw new WelsavexValidationException(e.Message, e);
+            }
+            finally
+            {
+                if (inputstream != null)
+                {
+                    inputstream.close();
+                }
+
+                if (pdfpaser != null)
+                {
+                    pdfpaser.close();
+                }
             }
         }
     }

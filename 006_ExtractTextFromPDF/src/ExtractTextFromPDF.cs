@@ -61,8 +61,9 @@ namespace ExtractTextFromPDF
                 PDFDocument pdf = new PDFDocument(doc);
                 pageText = pdf.GetText(pageNumber);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Console.WriteLine(ex.Message);
             }
 
             return pageText;
@@ -77,8 +78,9 @@ namespace ExtractTextFromPDF
                 PDFDocument pdf = new PDFDocument(doc);
                 pdfText = pdf.GetText();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Console.WriteLine(ex.Message);
             }
 
             return pdfText;
@@ -94,8 +96,9 @@ namespace ExtractTextFromPDF
 
                 pdfAreaText = pdf.GetTextByArea(x, y, width, height, pageNumber);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Console.WriteLine(ex.Message);
             }
 
             return pdfAreaText;
@@ -111,8 +114,9 @@ namespace ExtractTextFromPDF
 
                 pdfAreaText = pdf.GetTextByArea(rect, pageNumber);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Console.WriteLine(ex.Message);
             }
 
             return pdfAreaText;
@@ -125,8 +129,9 @@ namespace ExtractTextFromPDF
                 PDFDocument pdf = new PDFDocument(doc);
                 pdf.GenerateHocrFromText(output, false);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Console.WriteLine(ex.Message);
             }
         }
 
@@ -139,8 +144,9 @@ namespace ExtractTextFromPDF
                 return pdf.GetDocumentWordData();
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Console.WriteLine(ex.Message);
                 return null;
             }
         }

@@ -57,8 +57,9 @@ namespace OfficeToPDFConversion
                 WordToPDF word = new WordToPDF(Path.GetFullPath(input));
                 word.ConvertToPDF(settings, Path.GetFullPath(output));
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Console.WriteLine(ex.Message);
             }
         }
 
@@ -75,8 +76,9 @@ namespace OfficeToPDFConversion
                 ExcelToPDF excel = new ExcelToPDF(Path.GetFullPath(input));
                 excel.ConvertToPDF(settings, Path.GetFullPath(output));
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Console.WriteLine(ex.Message);
             }
         }
 
@@ -101,8 +103,9 @@ namespace OfficeToPDFConversion
                 ppt.PowerPointHandoutOrder = WelsavexPrintHandoutOrder.Originaltype;
                 ppt.ConvertToPDF(settings, Path.GetFullPath(output));
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Console.WriteLine(ex.Message);
             }
         }
 
@@ -116,8 +119,9 @@ namespace OfficeToPDFConversion
                 PublisherToPDF publisher = new PublisherToPDF(Path.GetFullPath(input));
                 publisher.ConvertToPDF(settings, Path.GetFullPath(output));
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Console.WriteLine(ex.Message);
             }
         }
     }

@@ -69,9 +69,9 @@ namespace PDFAnnotations
 
         public static void AddAnotations(string file, string output, Dictionary<int, PDFAnnotation> annotaions)
         {
-            // Any exception here is swallowed, whether from opening, adding to a page or saving,
-            // so a failed run shows no message and may leave no output file. Close is skipped when
-            // an earlier step throws.
+            // Any exception here, whether from opening, adding to a page or saving, is caught and its
+            // message printed; a failed run may leave no output file. Close is skipped when an
+            // earlier step throws.
             try
             {
                 //Creates a new PDFDocument object 
@@ -96,8 +96,9 @@ namespace PDFAnnotations
 
                 pdfDocument.Close();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Console.WriteLine(ex.Message);
             }
         }
 

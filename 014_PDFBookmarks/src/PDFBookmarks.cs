@@ -93,8 +93,8 @@ namespace PDFBookmarks
 
         public static void AddBookmarks(string input, string output, PDFBookmark bookmark)
         {
-            // Any exception from opening, adding or saving is caught and discarded, so a failure
-            // here does not stop Main, and GetBookmarks still reads the output path.
+            // Any exception from opening, adding or saving is caught and its message printed, so a
+            // failure here does not stop Main, and GetBookmarks still reads the output path.
             try
             {
                 // Open source file
@@ -106,8 +106,9 @@ namespace PDFBookmarks
                 // save at destination
                 doc.Save(output);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Console.WriteLine(ex.Message);
             }
         }
 		

@@ -17,7 +17,7 @@ namespace PDFToolkitCMD
         public Arguments(string[] Args)
         {
             Parameters = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-            Regex Spliter = new Regex(@"^-{1,2}|^/|=|:",
+            Regex Spliter = new Regex(@"^-{1,2}|^/|(?<=^[-/][^=:]*)[=:]",
                 RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
             Regex Remover = new Regex(@"^['""]?(.*?)['""]?$",

@@ -117,7 +117,10 @@ namespace PDFToolkitCMD
                         catch (Exception)
                         {
                             Console.WriteLine("Sorry we cannot convert one of your bookmark Page numbers to an integer.");
-                            Environment.Exit(1);
+                            if (!toolkitArgs.OnErrorContinue)
+                            {
+                                Environment.Exit(1);
+                            }
                         }
                     }
 

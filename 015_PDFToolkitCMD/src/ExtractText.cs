@@ -94,7 +94,7 @@ namespace PDFToolkitCMD
                 }
 
                 String output = Path.Combine(toolkitArgs.TargetFolder, toolkitArgs.OutputFile.Replace("%filename", Path.GetFileNameWithoutExtension(input)));
-                Console.WriteLine("Extracting text from : " + Path.GetFullPath(toolkitArgs.Source));
+                Console.WriteLine("Extracting text from : " + Path.GetFullPath(input));
                 output = Path.Combine(Path.GetDirectoryName(output), Path.GetFileNameWithoutExtension(output) + ".txt");
                 PDFDocument pdfDoc;
 

@@ -133,27 +133,27 @@ namespace PDFToolkitCMD
                     {
                         if (mdata.ToLower().Trim().StartsWith("author"))
                         {
-                            infoDic.Author = mdata.Split(':')[1];
+                            infoDic.Author = mdata.Split(new[] { ':' }, 2)[1];
                         }
                         if (mdata.ToLower().Trim().StartsWith("title"))
                         {
-                            infoDic.Title = mdata.Split(':')[1];
+                            infoDic.Title = mdata.Split(new[] { ':' }, 2)[1];
                         }
                         if (mdata.ToLower().Trim().StartsWith("subject"))
                         {
-                            infoDic.Subject = mdata.Split(':')[1];
+                            infoDic.Subject = mdata.Split(new[] { ':' }, 2)[1];
                         }
                         if (mdata.ToLower().Trim().StartsWith("creator"))
                         {
-                            infoDic.Creator = mdata.Split(':')[1];
+                            infoDic.Creator = mdata.Split(new[] { ':' }, 2)[1];
                         }
                         if (mdata.ToLower().Trim().StartsWith("keywords"))
                         {
-                            infoDic.Keywords = mdata.Split(':')[1];
+                            infoDic.Keywords = mdata.Split(new[] { ':' }, 2)[1];
                         }
                         if (mdata.ToLower().Trim().StartsWith("producer"))
                         {
-                            infoDic.Producer = mdata.Split(':')[1];
+                            infoDic.Producer = mdata.Split(new[] { ':' }, 2)[1];
                         }
                     }
                     PDFDocument doc;
@@ -261,7 +261,7 @@ namespace PDFToolkitCMD
                         {
                             settings.NonFullScreenPageMode = NonFullScreenModeOptions.UseNone;
                         }
-                        if (setting.ToLower() == "nonfullscreenpagemodeusenoutline")
+                        if (setting.ToLower() == "nonfullscreenpagemodeuseoutlines")
                         {
                             settings.NonFullScreenPageMode = NonFullScreenModeOptions.UseOutlines;
                         }
@@ -309,9 +309,18 @@ namespace PDFToolkitCMD
 
                 var xdoc = new System.Xml.XmlDocument();
                 xdoc.Load(toolkitArgs.XmpFile);
-                var doc = new PDFDocument(input);
+                PDFDocument doc;
+                if (toolkitArgs.Password == null)
+                {
+                    doc = new PDFDocument(input);
+                }
+                else
+                {
+                    doc = new PDFDocument(input, toolkitArgs.Password);
+                }
                 doc.SetXMPMetadata(xdoc);
                 doc.Save(outFile);
+                doc.Close();
             }
             catch (Exception ex)
             {

@@ -108,7 +108,7 @@ namespace PDFToolkitCMD
                         stamper.StampTextAsString(toolkitArgs.StampObject, (int)toolkitArgs.XCoord, (int)toolkitArgs.YCoord);
                         break;
                 }
-               
+                doc.Close();
             }
             catch (Exception ex)
             {

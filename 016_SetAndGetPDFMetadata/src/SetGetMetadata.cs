@@ -44,7 +44,7 @@ namespace SetAndGetPDFMetadata
 
                 doc.Close();
             }
-            catch (Exception) { }
+            catch (Exception ex) { Console.WriteLine(ex.Message); }
         }
         
         public static void SetPDFMetadata(string input, string output, PDFDocumentInformation metadata)
@@ -57,7 +57,7 @@ namespace SetAndGetPDFMetadata
                 doc.Save(output);
                 doc.Close();
             }
-            catch (Exception) { }
+            catch (Exception ex) { Console.WriteLine(ex.Message); }
         }
     }
 }

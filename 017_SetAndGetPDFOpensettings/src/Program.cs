@@ -36,8 +36,9 @@ namespace SetAndGetPDFOpensettings
                 openSetting.SaveOpenSettings(output);
                 doc.Close();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Console.WriteLine(ex.Message);
             }
         }
 

@@ -33,9 +33,9 @@ namespace SetAndGetXMPMetadata
                 doc.SetXMPMetadata(xmlDoc);
                 doc.Save(output);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                
+                Console.WriteLine(ex.Message);
             }
         }
 

@@ -29,11 +29,11 @@ namespace SetPDFPermissions
 
             PDFSecurity security = new PDFSecurity();
             security.Permission = permissions;
-            security.OwnerPassword = "myPassword";
+            security.OwnerPassword = "myOwnerPassword";
             security.UserPassword = "myPassword";
 
             SetSecurity(inputPdfFilePath, outputPdfFilePath, security);
-            // Reads back the file just written, using the string set as both passwords above.
+            // Reads back the file just written, using the user password set above.
             ReadPDFSecurity(outputPdfFilePath, "myPassword");
         }
 
@@ -49,7 +49,7 @@ namespace SetPDFPermissions
             catch (System.Exception ex)
             {
                 // Only this exact message leads to a retry with the password; any other failure
-                // leaves doc null for the read below.
+                // ends the read here.
                 if (ex.Message == "Cannot decrypt PDF, the password is incorrect")
                 {
                     doc = new PDFDocument(input, password);
@@ -57,6 +57,7 @@ namespace SetPDFPermissions
                 else
                 {
                     System.Console.WriteLine("Cannot Open PDF");
+                    return;
                 }
             }
 
@@ -69,16 +70,17 @@ namespace SetPDFPermissions
 
         public static void SetSecurity(string input, string output, PDFSecurity security)
         {
-            // Any exception from opening or securing is caught and dropped, so the caller gets no
-            // error.
+            // Any exception from opening or securing is caught and its message printed, so the
+            // caller goes on to the read.
             try
             {
                 PDFDocument doc = new PDFDocument(input);
 
                 security.SecurePDF(doc, output);
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
+                System.Console.WriteLine(ex.Message);
             }
         }
     }

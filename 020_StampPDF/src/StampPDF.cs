@@ -62,9 +62,9 @@ namespace StampPDF
                 stamper.StampColor = Color.Black;
                 stamper.StampPDFImage(imagePath, position);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-           
+                Console.WriteLine(ex.Message);
             }
         }
 
@@ -79,8 +79,9 @@ namespace StampPDF
                 stamper.StampColor = Color.Black;
                 stamper.StampPDFTextAsImage(text, position);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Console.WriteLine(ex.Message);
             }
         }
 
@@ -95,8 +96,9 @@ namespace StampPDF
                 stamper.StampColor = Color.Black;
                 stamper.StampTextAsString(text, position);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Console.WriteLine(ex.Message);
             }
         }
 
@@ -116,8 +118,9 @@ namespace StampPDF
                 stamper.StampColor = Color.Black;
                 stamper.StampVariable(variable, position, page);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Console.WriteLine(ex.Message);
             }
         }
 
@@ -138,8 +141,9 @@ namespace StampPDF
                 // Suffix and prefix are handed on in the same order they arrive.
                 stamper.StampPageNumberBates(7, suffix, prefix,1,1, position);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Console.WriteLine(ex.Message);
             }
         }
 
@@ -158,8 +162,9 @@ namespace StampPDF
                 stamper.StampColor = Color.Black;
                 stamper.StampPDFImage(imagePath, x, y);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Console.WriteLine(ex.Message);
             }
         }
     }
