@@ -90,8 +90,9 @@ namespace Welsavex.Tests
             Run run = new Run("releasenotes.pdf", "xmp.xml");
             string source = "-Source=" + run.Source("releasenotes.pdf");
             Cli(run, "-Operation=AddMetadata", source, "-Metadata=Author:Jane;Title:Notes: draft");
-            Assert.Equal("Jane", new PDFDocument(run.Out("releasenotes_metadata.pdf")).GetDocumentInformation().Author);
-            Assert.Equal("Notes: draft", new PDFDocument(run.Out("releasenotes_metadata.pdf")).GetDocumentInformation().Title);
+            PDFDocumentInformation metadata = new PDFDocument(run.Out("releasenotes_metadata.pdf")).GetDocumentInformation();
+            Assert.Equal("Jane", metadata.Author);
+            Assert.Equal("Notes: draft", metadata.Title);
             Cli(run, "-Operation=AddPermission", source, "-Permissions=AllowModifyContents", "-OwnerPassword=o", "-UserPassword=u");
             Assert.False(new PDFSecurity().ReadPDFSecurity(new PDFDocument(run.Out("releasenotes_permission.pdf"), "u")).AllowModifyContents);
             Cli(run, "-Operation=AddXMP", "-Source=" + run.Out("releasenotes_permission.pdf"), "-XmpFile=" + run.Source("xmp.xml"), "-Password=o");
