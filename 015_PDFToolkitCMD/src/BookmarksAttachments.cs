@@ -97,21 +97,21 @@ namespace PDFToolkitCMD
             {
                 if (!string.IsNullOrEmpty(toolkitArgs.Bookmarks))
                 {
-                    List<PDFBookmarkItem> AttachmentItems = new List<PDFBookmarkItem>();
+                    List<PDFBookmarkItem> BookmarkItems = new List<PDFBookmarkItem>();
                     int pageNum = 0;
-                    String[] files = toolkitArgs.Bookmarks.Split(';');
+                    String[] entries = toolkitArgs.Bookmarks.Split(';');
                     PDFDocument PdfD = new PDFDocument(input);
 
                     
           
-                    foreach (String file in files)
+                    foreach (String entry in entries)
                     {
-                        String[] parts = file.Split(':');
+                        String[] parts = entry.Split(':');
                         try
                         {
                            
                             pageNum = Convert.ToInt32(parts[1]);
-                            AttachmentItems.Add(new PDFBookmarkItem(pageNum, parts[0]));
+                            BookmarkItems.Add(new PDFBookmarkItem(pageNum, parts[0]));
 
                         }
                         catch (Exception)
@@ -126,7 +126,7 @@ namespace PDFToolkitCMD
 
                     PDFBookmark bookmark = new PDFBookmark();
                     bookmark.BookmarkHeader = "Example 1";
-                    bookmark.BookmarkItems.AddRange(AttachmentItems);
+                    bookmark.BookmarkItems.AddRange(BookmarkItems);
 
                     PdfD.AddBookmarks(bookmark);
 

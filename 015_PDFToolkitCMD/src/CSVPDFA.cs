@@ -105,38 +105,38 @@ namespace PDFToolkitCMD
                 Console.WriteLine("Converting : " + Path.GetFullPath(input) + " to a pdfa file.");
 
 
-                WelsavexPDFAFlavour aqAF = WelsavexPDFAFlavour.pdfaLevel1;
+                WelsavexPDFAFlavour pdfaFlavour = WelsavexPDFAFlavour.pdfaLevel1;
 
                 switch (toolkitArgs.PDFAVersion)
                 {
                     case "0":
-                        aqAF = WelsavexPDFAFlavour.pdfaAUTO;
+                        pdfaFlavour = WelsavexPDFAFlavour.pdfaAUTO;
                         break;
                     case "1":
-                        aqAF = WelsavexPDFAFlavour.pdfaLevel1;
+                        pdfaFlavour = WelsavexPDFAFlavour.pdfaLevel1;
                         break;
                     case "2":
-                        aqAF = WelsavexPDFAFlavour.pdfaLevel2;
+                        pdfaFlavour = WelsavexPDFAFlavour.pdfaLevel2;
                         break;
                     case "3":
-                        aqAF = WelsavexPDFAFlavour.pdfaLevel3;
+                        pdfaFlavour = WelsavexPDFAFlavour.pdfaLevel3;
                         break;
                     case "4":
-                        aqAF = WelsavexPDFAFlavour.pdfaLevel4;
+                        pdfaFlavour = WelsavexPDFAFlavour.pdfaLevel4;
                         break;
                     case "5":
-                        aqAF = WelsavexPDFAFlavour.pdfaLevel5;
+                        pdfaFlavour = WelsavexPDFAFlavour.pdfaLevel5;
                         break;
                     case "6":
-                        aqAF = WelsavexPDFAFlavour.pdfaLevel6;
+                        pdfaFlavour = WelsavexPDFAFlavour.pdfaLevel6;
                         break;
                     case "7":
-                        aqAF = WelsavexPDFAFlavour.pdfaLevel7;
+                        pdfaFlavour = WelsavexPDFAFlavour.pdfaLevel7;
                         break;
                 }
 
                 //convert 
-                PDF2PDFaConverter pdFconverter = new PDF2PDFaConverter(input, output, aqAF);
+                PDF2PDFaConverter pdFconverter = new PDF2PDFaConverter(input, output, pdfaFlavour);
                 pdFconverter.ConvertToPDFA();
 
 

@@ -50,8 +50,6 @@ namespace PDFToolkitCMD
                 output = Path.Combine(Path.GetDirectoryName(output), Path.GetFileNameWithoutExtension(output) + ".txt");
                 PDFDocument pdfDoc;
 
-                string password = string.Empty;
-
                 if (toolkitArgs.Password == null)
                 {
                     pdfDoc = new PDFDocument(input);
@@ -97,8 +95,6 @@ namespace PDFToolkitCMD
                 Console.WriteLine("Extracting text from : " + Path.GetFullPath(input));
                 output = Path.Combine(Path.GetDirectoryName(output), Path.GetFileNameWithoutExtension(output) + ".txt");
                 PDFDocument pdfDoc;
-
-                string password = string.Empty;
 
                 if (toolkitArgs.Password == null)
                 {

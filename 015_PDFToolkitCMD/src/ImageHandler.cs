@@ -32,7 +32,7 @@ namespace PDFToolkitCMD
                 String output = Path.Combine(toolkitArgs.TargetFolder, toolkitArgs.OutputFile.Replace("%filename", Path.GetFileNameWithoutExtension(input)));
 
                 PDFDocument pdfDoc;
-                string outputfi = toolkitArgs.OutputFile.Replace("%filename", Path.GetFileNameWithoutExtension(input));
+                string imagePrefix = toolkitArgs.OutputFile.Replace("%filename", Path.GetFileNameWithoutExtension(input));
 
                 if (toolkitArgs.Password == null)
                     pdfDoc = new PDFDocument(input);
@@ -43,11 +43,11 @@ namespace PDFToolkitCMD
 
                 if (toolkitArgs.PageNumber > 0)
                 {
-                    extractor.ExtractImages(output, outputfi, true, toolkitArgs.PageNumber);
+                    extractor.ExtractImages(output, imagePrefix, true, toolkitArgs.PageNumber);
                 }
                 else
                 {
-                    extractor.ExtractImages(output, outputfi, true);
+                    extractor.ExtractImages(output, imagePrefix, true);
                 }
 
                 pdfDoc.Close();

@@ -98,7 +98,7 @@ namespace PDFToolkitCMD
                     toolkitArgs.OutputFile = "%dirname.pdf";
                 }
                 var outputfile = Path.Combine(toolkitArgs.TargetFolder, toolkitArgs.OutputFile.Replace("%dirname", new DirectoryInfo(input).Name));
-                var pdfFiles = (Directory.GetFiles(input, toolkitArgs.MergeWildCards, SearchOption.TopDirectoryOnly)).ToList();
+                var pdfFiles = Directory.GetFiles(input, toolkitArgs.MergeWildCards, SearchOption.TopDirectoryOnly).ToList();
                 Console.WriteLine("Merging : " + Path.GetFullPath(input));
                 var pdfMerge = new PDFMerger();
                 if (!Directory.Exists(Path.GetDirectoryName(outputfile)))  

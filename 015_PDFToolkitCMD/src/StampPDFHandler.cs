@@ -54,7 +54,7 @@ namespace PDFToolkitCMD
                 {
                     stamper.FontSize = (int)toolkitArgs.FontSize;
                 }
-                stamper.StampColor = System.Drawing.Color.FromName(toolkitArgs.StampColor);
+                stamper.StampColor = Color.FromName(toolkitArgs.StampColor);
                 stamper.StampOpacity = toolkitArgs.Opacity;
 
                 switch (toolkitArgs.Operation)
@@ -62,42 +62,42 @@ namespace PDFToolkitCMD
                     case "StampPDFText":
                         if (toolkitArgs.PageNumber != -1)
                         {
-                            stamper.StampPDFTextAsImage(toolkitArgs.StampObject, (int)toolkitArgs.XCoord,(int) toolkitArgs.YCoord, toolkitArgs.PageNumber);
+                            stamper.StampPDFTextAsImage(toolkitArgs.StampObject, (int)toolkitArgs.XCoord, (int)toolkitArgs.YCoord, toolkitArgs.PageNumber);
                             break;
                         }
-                        stamper.StampPDFTextAsImage(toolkitArgs.StampObject, (int)toolkitArgs.XCoord, ((int)toolkitArgs.YCoord));
+                        stamper.StampPDFTextAsImage(toolkitArgs.StampObject, (int)toolkitArgs.XCoord, (int)toolkitArgs.YCoord);
                         break;
                     case "StampPDFImage":
                         if (toolkitArgs.PageNumber != -1)
                         {
-                            stamper.StampPDFImage(toolkitArgs.StampObject, (int)toolkitArgs.XCoord, ((int)toolkitArgs.YCoord), toolkitArgs.PageNumber);
+                            stamper.StampPDFImage(toolkitArgs.StampObject, (int)toolkitArgs.XCoord, (int)toolkitArgs.YCoord, toolkitArgs.PageNumber);
                             break;
                         }
-                        stamper.StampPDFImage(toolkitArgs.StampObject, (int)toolkitArgs.XCoord, ((int)toolkitArgs.YCoord));
+                        stamper.StampPDFImage(toolkitArgs.StampObject, (int)toolkitArgs.XCoord, (int)toolkitArgs.YCoord);
                         break;
                     case "StampVariable":
                         if (toolkitArgs.PageNumber != -1)
                         {
-                            stamper.StampVariable(toolkitArgs.StampObject, (int)toolkitArgs.XCoord, ((int)toolkitArgs.YCoord), toolkitArgs.PageNumber);
+                            stamper.StampVariable(toolkitArgs.StampObject, (int)toolkitArgs.XCoord, (int)toolkitArgs.YCoord, toolkitArgs.PageNumber);
                             break;
                         }
-                        stamper.StampVariable(toolkitArgs.StampObject, (int)toolkitArgs.XCoord, ((int)toolkitArgs.YCoord));
+                        stamper.StampVariable(toolkitArgs.StampObject, (int)toolkitArgs.XCoord, (int)toolkitArgs.YCoord);
                         break;
                     case "StampPageNumberBates":
                         if (toolkitArgs.PageNumber != -1)
                         {
-                            stamper.StampPageNumberBates(toolkitArgs.BateLength, toolkitArgs.StampSuffix, toolkitArgs.StampPrefix, toolkitArgs.StartNumber, toolkitArgs.StartPage, ((int)toolkitArgs.XCoord), (int)toolkitArgs.YCoord);
+                            stamper.StampPageNumberBates(toolkitArgs.BateLength, toolkitArgs.StampSuffix, toolkitArgs.StampPrefix, toolkitArgs.StartNumber, toolkitArgs.StartPage, (int)toolkitArgs.XCoord, (int)toolkitArgs.YCoord);
                             break;
                         }
-                        stamper.StampPageNumberBates(toolkitArgs.BateLength, toolkitArgs.StampSuffix, toolkitArgs.StampPrefix, toolkitArgs.StartNumber, toolkitArgs.StartPage, (int)toolkitArgs.XCoord, ((int)toolkitArgs.YCoord));
+                        stamper.StampPageNumberBates(toolkitArgs.BateLength, toolkitArgs.StampSuffix, toolkitArgs.StampPrefix, toolkitArgs.StartNumber, toolkitArgs.StartPage, (int)toolkitArgs.XCoord, (int)toolkitArgs.YCoord);
                         break;
                     case "StampPageNumber":
                         if (toolkitArgs.PageNumber != -1)
                         {
-                            stamper.StampPageNumber(toolkitArgs.StartNumber, ((int)toolkitArgs.XCoord), (int)toolkitArgs.YCoord, toolkitArgs.StartPage);
+                            stamper.StampPageNumber(toolkitArgs.StartNumber, (int)toolkitArgs.XCoord, (int)toolkitArgs.YCoord, toolkitArgs.StartPage);
                             break;
                         }
-                        stamper.StampPageNumber(toolkitArgs.StartNumber, (int)toolkitArgs.XCoord, ((int)toolkitArgs.YCoord), toolkitArgs.StartPage);
+                        stamper.StampPageNumber(toolkitArgs.StartNumber, (int)toolkitArgs.XCoord, (int)toolkitArgs.YCoord, toolkitArgs.StartPage);
                         break;
                     case "StampTextAsString":
                         if (toolkitArgs.PageNumber != -1)
