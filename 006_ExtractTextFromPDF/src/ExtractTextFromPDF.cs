@@ -104,7 +104,7 @@ namespace ExtractTextFromPDF
             return pdfAreaText;
         }
 
-        private static string GetTextFromAreaByRect(string doc, System.Drawing.Rectangle rect, int pageNumber)
+        private static string GetTextFromAreaByRect(string doc, Rectangle rect, int pageNumber)
         {
             string pdfAreaText = string.Empty;
 

@@ -50,8 +50,8 @@ namespace OfficeToPDFConversion
        */
         public static void ConvertWordToPDF(string input, string output, DocumentSettings settings)
         {
-            // Any exception is discarded, whether from an invalid path or a failed conversion, and
-            // the method returns normally either way.
+            // Any exception, whether from an invalid path or a failed conversion, is caught and its
+            // message printed, and the method returns normally either way.
             try
             {
                 WordToPDF word = new WordToPDF(Path.GetFullPath(input));

@@ -22,27 +22,27 @@ namespace PDFBookmarks
             string Output_Path = "..\\documents\\output\\bookmark.pdf";
 
             // creates first bookmark
-            Welsavex.PDF.PDFBookmarkItem bm1 = new Welsavex.PDF.PDFBookmarkItem
+            PDFBookmarkItem bm1 = new PDFBookmarkItem
                 (1,"Page  1");
 
             // creates second bookmark
-            Welsavex.PDF.PDFBookmarkItem bm2 = new Welsavex.PDF.PDFBookmarkItem
+            PDFBookmarkItem bm2 = new PDFBookmarkItem
                 ( 4, "Page 2");
 
             // creates third bookmark
-            Welsavex.PDF.PDFBookmarkItem bm3 = new Welsavex.PDF.PDFBookmarkItem
+            PDFBookmarkItem bm3 = new PDFBookmarkItem
                 (14, "Page 14");
 
             // creates fourth bookmark
-            Welsavex.PDF.PDFBookmarkItem bm4 = new Welsavex.PDF.PDFBookmarkItem
+            PDFBookmarkItem bm4 = new PDFBookmarkItem
                 (4, "Page 2");
 
             // creates fifth bookmark
-            Welsavex.PDF.PDFBookmarkItem bm5 = new Welsavex.PDF.PDFBookmarkItem
+            PDFBookmarkItem bm5 = new PDFBookmarkItem
             (14, "Page 14 second");
 
             // creates a bookmark collection
-            Welsavex.PDF.PDFBookmark bookmark = new Welsavex.PDF.PDFBookmark();
+            PDFBookmark bookmark = new PDFBookmark();
 
             // set the bookmark header for collection
             bookmark.BookmarkHeader = "Exampl";
@@ -67,13 +67,13 @@ namespace PDFBookmarks
             AddBookmarks(Input_Path, Output_Path, bookmark);
 
             // this function will return a collection of bookmarks available in the document
-            PDFBookmark bLtBookmark = GetBookmarks(Output_Path);
+            PDFBookmark readBookmark = GetBookmarks(Output_Path);
 
             // checks if collection have any bookmark or not
-            if (bLtBookmark.BookmarkItems.Count > 0)
+            if (readBookmark.BookmarkItems.Count > 0)
             {
                 // iterate all over parent bookmarks
-                foreach (Welsavex.PDF.PDFBookmarkItem sItem in bLtBookmark.BookmarkItems)
+                foreach (PDFBookmarkItem sItem in readBookmark.BookmarkItems)
                 {
                     // Only top-level entries are printed; nested children such as bm4 and bm5 are
                     // not visited.
@@ -98,7 +98,7 @@ namespace PDFBookmarks
             try
             {
                 // Open source file
-                Welsavex.PDF.PDFDocument doc = new Welsavex.PDF.PDFDocument(input);
+                PDFDocument doc = new PDFDocument(input);
 
                 // add bookmark
                 doc.AddBookmarks(bookmark);

@@ -51,7 +51,7 @@ namespace SetAndGetPDFMetadata
         {
             try
             {
-                Welsavex.PDF.PDFDocument doc = new Welsavex.PDF.PDFDocument(input);
+                PDFDocument doc = new PDFDocument(input);
                 
                 doc.SetDocumentInformation(metadata);
                 doc.Save(output);

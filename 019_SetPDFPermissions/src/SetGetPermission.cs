@@ -1,4 +1,3 @@
-// SetPDFPermissions/SetGetPermission.cs
 using System;
 
 using Welsavex.PDF;
@@ -46,7 +45,7 @@ namespace SetPDFPermissions
                 // throws and is retried below.
                 doc = new PDFDocument(input);
             }
-            catch (System.Exception ex)
+            catch (Exception ex)
             {
                 // Only this exact message leads to a retry with the password; any other failure
                 // ends the read here.
@@ -56,7 +55,7 @@ namespace SetPDFPermissions
                 }
                 else
                 {
-                    System.Console.WriteLine("Cannot Open PDF");
+                    Console.WriteLine("Cannot Open PDF");
                     return;
                 }
             }
@@ -65,7 +64,7 @@ namespace SetPDFPermissions
 
             PDFPermission permisson = secure.ReadPDFSecurity(doc);
 
-            System.Console.WriteLine("AllowAssembly = {0}, AllowModifyContents = {1},AllowDegradedPrinting = {2}, AllowExtractContents = {3},AllowExtractForAccessibility = {4}, AllowFillInForm = {5},AllowModifyAnnotations = {6}, AllowModifyContents = {7}, AllowPrinting = {8}.", permisson.AllowAssembly, permisson.AllowModifyContents, permisson.AllowDegradedPrinting, permisson.AllowExtractContents, permisson.AllowExtractForAccessibility, permisson.AllowFillInForm, permisson.AllowModifyAnnotations, permisson.AllowModifyContents, permisson.AllowPrinting);
+            Console.WriteLine("AllowAssembly = {0}, AllowModifyContents = {1},AllowDegradedPrinting = {2}, AllowExtractContents = {3},AllowExtractForAccessibility = {4}, AllowFillInForm = {5},AllowModifyAnnotations = {6}, AllowModifyContents = {7}, AllowPrinting = {8}.", permisson.AllowAssembly, permisson.AllowModifyContents, permisson.AllowDegradedPrinting, permisson.AllowExtractContents, permisson.AllowExtractForAccessibility, permisson.AllowFillInForm, permisson.AllowModifyAnnotations, permisson.AllowModifyContents, permisson.AllowPrinting);
         }
 
         public static void SetSecurity(string input, string output, PDFSecurity security)
@@ -78,9 +77,9 @@ namespace SetPDFPermissions
 
                 security.SecurePDF(doc, output);
             }
-            catch (System.Exception ex)
+            catch (Exception ex)
             {
-                System.Console.WriteLine(ex.Message);
+                Console.WriteLine(ex.Message);
             }
         }
     }
